@@ -187,8 +187,8 @@ namespace MiniLoadNG
                     inputUrl,
                     _settings.OutputFolder);
 
-            // The completion sound is only requested for the two MP3 modes.
-            bool playMp3CompletionSound =
+            // Thumbnails are only requested for the two MP3 modes.
+            bool includeThumbnail =
                 selectedMode == DownloadMode.Mp3_256Kbps ||
                 selectedMode == DownloadMode.Mp3_128Vbr;
 
@@ -210,7 +210,7 @@ namespace MiniLoadNG
                 return;
             }
 
-            using (var session = new DownloadSession(arguments, playMp3CompletionSound))
+            using (var session = new DownloadSession(arguments, includeThumbnail))
             using (var statusForm = new DownloadStatusForm(session))
             {
                 string startError;
