@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -62,7 +63,7 @@ namespace MiniLoadNG.Tests
             File.WriteAllLines(linksFile, new[] { _site.Url + "first.m4a", _site.Url + "second.m4a" });
 
             var tracker = new MultipleDownloadsProgressTracker(2);
-            var started = new System.Collections.Generic.List<int>();
+            var started = new List<int>();
             SessionRun run = SessionRun.Start(
                 YtDlpCommandBuilder.BuildBatchDownloadArguments(DownloadMode.OriginalFormat, linksFile, folder),
                 false);
