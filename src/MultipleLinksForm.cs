@@ -49,10 +49,10 @@ namespace MiniLoadNG
 
                 try
                 {
-                    _loadedFilePath = dialog.FileName;
                     // A loaded file is shown read-only so the list stays as read from the file.
                     // Only Clear unlocks manual editing.
                     BOX_Links.Text = File.ReadAllText(dialog.FileName);
+                    _loadedFilePath = dialog.FileName;
                     BOX_Links.ReadOnly = true;
                     BTN_Clear.Visible = true;
                     BOX_Links.Focus();
