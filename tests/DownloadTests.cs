@@ -57,8 +57,6 @@ namespace MiniLoadNG.Tests
         public void MultipleLinksDownloadFromTheLinksFileWithOperationProgress()
         {
             string folder = Tools.NewFolder();
-            var state = new MultipleLinksState { LinksText = " " + _site.Url + "first.m4a\r\n\r\n" + _site.Url + "second.m4a\n" };
-            Assert.True(MultipleLinksDownloadRunner.HasPendingLinks(state));
             string linksFile = Path.Combine(Tools.NewFolder(), "links.txt");
             File.WriteAllLines(linksFile, new[] { _site.Url + "first.m4a", _site.Url + "second.m4a" });
 

@@ -10,6 +10,7 @@ namespace MiniLoadNG.Tests
         {
             Assert.False(MultipleLinksDownloadRunner.HasPendingLinks(null));
             Assert.False(MultipleLinksDownloadRunner.HasPendingLinks(new MultipleLinksState { LinksText = " \r\n\n  " }));
+            Assert.True(MultipleLinksDownloadRunner.HasPendingLinks(new MultipleLinksState { LinksText = " http://127.0.0.1/a\r\n\r\n" }));
             Assert.True(MultipleLinksDownloadRunner.HasPendingLinks(new MultipleLinksState { LoadedFilePath = Path.Combine(Tools.NewFolder(), "links.txt") }));
         }
 
