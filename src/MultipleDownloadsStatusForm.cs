@@ -94,12 +94,12 @@ namespace MiniLoadNG
             AppendOutputLine(e.Line);
 
             int linkNumber;
-            int totalLinks;
+            int processedLinks;
             int operationPercent;
             // A line the tracker recognises as the start of a new link resets the per-file bar and
             // advances the overall bar. The label uses the tracker's total, not the count parsed
             // from the line.
-            if (_tracker.TryProcessOutputLine(e.Line, out linkNumber, out totalLinks, out operationPercent))
+            if (_tracker.TryProcessOutputLine(e.Line, out linkNumber, out processedLinks, out operationPercent))
             {
                 ResetCurrentFileProgress();
                 LBL_Status.Text = "Processing link " + linkNumber + " of " + _tracker.TotalItems;
